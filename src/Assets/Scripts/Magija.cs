@@ -109,7 +109,7 @@ public class Magija : MonoBehaviour
 
 
 
-    void MessageButtonAction()
+    public void MessageButtonAction()
     {
         Application.OpenURL(UpdSource);
         IsejimoMyg.SetActive(true);
@@ -320,7 +320,7 @@ public class Magija : MonoBehaviour
         PlayerPrefs.SetFloat("SpeedInc", lavaosgreitisInc);
         PlayerPrefs.SetFloat("SpeedMax", lavaosgreitisMax);
 
-        Debug.Log("AdOn: " + AdOn + " | AdInt: " + AdInt + " | SpeedIni: " + SpeedIni + " | SpeedInc: " + SpeedInc + " | SpeedMax: " + SpeedMax + " | UpdOn: " + UpdOn +
+        Debug.Log("AdOn: " + AdOn + " | AdInt: " + AdInt + " | SpeedIni: " + lavaosgreitis + " | SpeedInc: " + lavaosgreitisInc + " | SpeedMax: " + lavaosgreitisMax + " | UpdOn: " + UpdOn +
             " | UpdOpt: " + UpdOpt + " | LckOn: " + LckOn + " | LckInt: " + LckInt + " | LngInt: " + LngInt);
 
         this.LoadSettings();
