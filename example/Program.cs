@@ -43,7 +43,7 @@ public static class Program
 
     public static void BuildScene0()
     {
-        var camera = Make("Main Camera", null, 0, 0);
+        var camera = Make("Main Camera", null);
         camera.AddComponent<Camera>();
         camera.AddComponent<AudioSource>();
         var game = camera.AddComponent<Magija>();
@@ -53,39 +53,39 @@ public static class Program
         game.kurlavaperx = new float[] { -202.5f, -67.5f, 67.5f, 202.5f };
         game.deadsound = new AudioClip { name = "death" };
         // A world-space canvas: a short tile's 137.26 units stand for the 2.45 world units climbed for each tile laid.
-        game.UI = Make("UI", null, 0, 0);
+        game.UI = Make("UI", null);
         game.UI.transform.localScale = new Vector3(2.45f / 137.26f, 2.45f / 137.26f, 2.45f / 137.26f);
         game.UI.AddComponent<CanvasGroup>();
-        var prefabs = Make("Prefabs", null, 0, 0);
+        var prefabs = Make("Prefabs", null);
         prefabs.SetActive(false);
         game.lava = Tile(prefabs, "lava", 137.26f, 1);
         game.lavalong = Tile(prefabs, "lavalong", 379.73f, 0);
-        game.zaidimometui = Make("InGame", null, 0, 0);
-        var score = Make("TextInGame", game.zaidimometui, 0, 0);
+        game.zaidimometui = Make("InGame", null);
+        var score = Make("TextInGame", game.zaidimometui);
         score.AddComponent<Animator>();
         game.kieklavos = score.AddComponent<Text>();
-        game.textaskurprdz = Make("TapToStart", game.zaidimometui, 0, 0);
-        game.UIdead = Make("DeathScreen", null, 0, 0);
-        game.deathtext = Make("Score", game.UIdead, 0, 0).AddComponent<Text>();
-        game.deathcbesttext = Make("Best", game.UIdead, 0, 0).AddComponent<Text>();
-        game.MusicPlayer = Make("MusicPlayer", null, 0, 0);
+        game.textaskurprdz = Make("TapToStart", game.zaidimometui);
+        game.UIdead = Make("DeathScreen", null);
+        game.deathtext = Make("Score", game.UIdead).AddComponent<Text>();
+        game.deathcbesttext = Make("Best", game.UIdead).AddComponent<Text>();
+        game.MusicPlayer = Make("MusicPlayer", null);
         game.MusicPlayer.AddComponent<AudioSource>().clip = new AudioClip { name = "Magic Tiles - Theme" };
-        game.MessageBoard = Make("MessageBoard", null, 0, 0);
-        game.IsejimoMyg = Make("Exit", game.MessageBoard, 0, 0);
+        game.MessageBoard = Make("MessageBoard", null);
+        game.IsejimoMyg = Make("Exit", game.MessageBoard);
 
-        var shop = Make("SongShop", null, 0, 0).AddComponent<MusicControler>();
+        var shop = Make("SongShop", null).AddComponent<MusicControler>();
         shop.MainCamera = camera;
         shop.MusicPlayer = game.MusicPlayer;
-        shop.PickASongButton = Make("PickASong", game.UIdead, 0, 0);
-        shop.SongShopCanvas = Make("SongShopCanvas", null, 0, 0);
-        shop.Content = Make("Content", shop.SongShopCanvas, 0, 0);
+        shop.PickASongButton = Make("PickASong", game.UIdead);
+        shop.SongShopCanvas = Make("SongShopCanvas", null);
+        shop.Content = Make("Content", shop.SongShopCanvas);
         shop.Songs = new AudioClip[] { null, new AudioClip { name = "Lava Run - DJ Tile" }, new AudioClip { name = "Moonlight - Piano Trio" }, new AudioClip { name = "Untitled" } };
-        var button = Make("SongButton", prefabs, 0, 0).AddComponent<ButtonScript>();
-        button.SongText = Make("Title", button.gameObject, 0, 0).AddComponent<Text>();
-        button.ArtistText = Make("Artist", button.gameObject, 0, 0).AddComponent<Text>();
-        button.counterText = Make("Counter", button.gameObject, 0, 0).AddComponent<Text>();
-        button.LockUnlockImage = Make("Lock", button.gameObject, 0, 0);
-        button.logoimage = Make("Logo", button.gameObject, 0, 0).AddComponent<Image>();
+        var button = Make("SongButton", prefabs).AddComponent<ButtonScript>();
+        button.SongText = Make("Title", button.gameObject).AddComponent<Text>();
+        button.ArtistText = Make("Artist", button.gameObject).AddComponent<Text>();
+        button.counterText = Make("Counter", button.gameObject).AddComponent<Text>();
+        button.LockUnlockImage = Make("Lock", button.gameObject);
+        button.logoimage = Make("Logo", button.gameObject).AddComponent<Image>();
         button.LockedColor = Color.white;
         shop.SongButton = button.gameObject;
     }
@@ -93,32 +93,33 @@ public static class Program
     // A tile prefab: its sprite at the root, the button with Magijosburtai inside, the point where it dies at its top.
     static GameObject Tile(GameObject prefabs, string name, float height, int lavaid)
     {
-        var sprite = Make(name, prefabs, 0, 0);
+        var sprite = Make(name, prefabs);
         sprite.AddComponent<Image>();
         sprite.AddComponent<Animator>();
-        var button = Make("Button", sprite, 0, 0);
+        var button = Make("Button", sprite);
         button.AddComponent<Image>();
         button.AddComponent<Button>();
         button.AddComponent<Animator>();
         var tile = button.AddComponent<Magijosburtai>();
         tile.lavaid = lavaid;
         tile.ButtonSprite = sprite;
-        tile.taskaskurmire = Make("Top", button, 0, height / 2);
+        tile.taskaskurmire = Make("Top", button);
+        tile.taskaskurmire.transform.localPosition = new Vector3(0, height / 2, 0);
         tile.isThisAlongTile = lavaid == 0;
         if (tile.isThisAlongTile)
         {
             tile.ColorForLongTile = new Color(0.2f, 0.4f, 1, 1);
-            tile.LongTileAnimation = Make("Fill", button, 0, -height);
+            tile.LongTileAnimation = Make("Fill", button);
+            tile.LongTileAnimation.transform.localPosition = new Vector3(0, -height, 0);
             tile.LongTileAnimation.SetActive(false);
         }
         return sprite;
     }
 
-    static GameObject Make(string name, GameObject parent, float x, float y)
+    static GameObject Make(string name, GameObject parent)
     {
         var obj = new GameObject(name);
         obj.transform.parent = parent == null ? null : parent.transform;
-        obj.transform.localPosition = new Vector3(x, y, 0);
         return obj;
     }
 
@@ -151,7 +152,7 @@ public static class Program
         }
         else if (command == "tap")
         {
-            var tile = ToPlay().FirstOrDefault(t => t.GetComponent<Image>().raycastTarget && t.GetComponent<Button>().interactable && game.UI.GetComponent<CanvasGroup>().blocksRaycasts);
+            var tile = ToPlay().FirstOrDefault(t => t.GetComponent<Image>().raycastTarget && game.UI.GetComponent<CanvasGroup>().blocksRaycasts);
             if (tile == null)
             {
                 return "nothing to tap";

@@ -198,7 +198,7 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 lossyScale
+        private Vector3 lossyScale
         {
             get { return parent == null ? localScale : Scale(parent.lossyScale, localScale); }
         }
@@ -287,7 +287,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
+        internal static float time;
     }
 
     // Not Unity's: the host hands it scene 0's builder and runs the frames.

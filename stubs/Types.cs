@@ -25,11 +25,6 @@ namespace UnityEngine
         {
             return new Vector2(v.x, v.y);
         }
-
-        public static implicit operator Vector3(Vector2 v)
-        {
-            return new Vector3(v.x, v.y, 0);
-        }
     }
 
     public struct Vector3
@@ -75,11 +70,6 @@ namespace UnityEngine
         {
             var radians = rotation.degrees * Math.PI / 180;
             return new Vector3((float)(v.x * Math.Cos(radians) - v.y * Math.Sin(radians)), (float)(v.x * Math.Sin(radians) + v.y * Math.Cos(radians)), v.z);
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return new Vector3(0, 0, degrees); }
         }
     }
 
