@@ -112,10 +112,13 @@ namespace UnityEngine.Advertisements
             return true;
         }
 
+        // What every ad reports; only a test sets it otherwise.
+        public static ShowResult Result = ShowResult.Finished;
+
         public static void Show(string placementId, ShowOptions showOptions)
         {
-            Debug.Log("ad: " + placementId + " shown to the end");
-            showOptions.resultCallback(ShowResult.Finished);
+            Debug.Log("ad: " + placementId + " " + Result);
+            showOptions.resultCallback(Result);
         }
     }
 }

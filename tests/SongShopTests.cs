@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -48,6 +49,21 @@ public class SongShopTests
         Play.Die();
         Play.Do("songs", "again");
         Assert.False(Song(1).LockUnlockImage.activeInHierarchy);
+    }
+
+    [Theory]
+    [InlineData(ShowResult.Skipped)]
+    [InlineData(ShowResult.Failed)]
+    public void AdNotWatchedToTheEndUnlocksNothingThenOrAtTheNextAd(ShowResult result)
+    {
+        Play.Start();
+        Advertisement.Result = result;
+        Play.Do("pick 1");
+        Advertisement.Result = ShowResult.Finished;
+        Assert.True(Song(1).LockUnlockImage.activeInHierarchy);
+        Play.Die();
+        Assert.Contains("ad: ", Play.Do("again"));
+        Assert.Equal(0, PlayerPrefs.GetInt("song1"));
     }
 
     [Fact]

@@ -31,16 +31,18 @@ public class ButtonScript : MonoBehaviour
 
             if (AdsManager.Instance.IsVideoAdReady() == true)
             {
-                AdsManager.Instance.ShowVideoAd();
-                counter++;
-
-                if (counter >= Magija.LckInt)
+                AdsManager.Instance.ShowVideoAd(() =>
                 {
-                    PlayerPrefs.SetInt("song" + id, 1);
-                    this.unlocked = true;
-                    PlayerPrefs.SetInt("SongPlayingId", this.id);
-                    Unlock();
-                }
+                    counter++;
+
+                    if (counter >= Magija.LckInt)
+                    {
+                        PlayerPrefs.SetInt("song" + id, 1);
+                        this.unlocked = true;
+                        PlayerPrefs.SetInt("SongPlayingId", this.id);
+                        Unlock();
+                    }
+                });
             }
            
         } else

@@ -40,9 +40,10 @@ public class UnityAds : AdsProviderBase
                 OnFinalizeAd();
                 break;
             case ShowResult.Skipped:
+                FinalizeAd = null;
                 break;
             case ShowResult.Failed:
-                // nothing
+                FinalizeAd = null;
                 break;
         }
     }
