@@ -6,8 +6,8 @@ using UnityEngine.UI;
  */
 public class Magijosburtai : MonoBehaviour
 {
-    private bool magija1 = false;
-    private bool magija2 = false;
+    private bool missed = false;
+    private bool tapped = false;
     // if this is for the along one
     public bool isThisAlongTile = false;
     public GameObject taskaskurmire;
@@ -78,7 +78,7 @@ public class Magijosburtai : MonoBehaviour
         }
         if (arlavanaudojama == false)
         {
-            if (taskaskurmire.transform.position.y < Camera.main.transform.position.y - 5 && magija1 == false)
+            if (taskaskurmire.transform.position.y < Camera.main.transform.position.y - 5 && missed == false)
             {
                 Magija.arjaulavabaiges = true;
                 if (isThisAlongTile == true)
@@ -89,7 +89,7 @@ public class Magijosburtai : MonoBehaviour
                 }
                 else
                     GetComponent<Animator>().SetTrigger("Pressed");
-                magija1 = true;
+                missed = true;
             }
 
         }
@@ -114,7 +114,7 @@ public class Magijosburtai : MonoBehaviour
 
     public void disablebutton()
     {
-        if (magija2 == false)
+        if (tapped == false)
         {
             if (lavaid > 0)
             {
@@ -123,7 +123,7 @@ public class Magijosburtai : MonoBehaviour
 
             Magija.lavosvnt++;
             GameObject.Find("TextInGame").GetComponent<Animator>().SetTrigger("AnimateTheScore");
-            magija2 = true;
+            tapped = true;
         }
         GetComponent<Button>().interactable = false;
         arlavanaudojama = true;

@@ -13,7 +13,7 @@ public class Magija : MonoBehaviour
     public GameObject lava;
     public GameObject lavalong;
     private bool CanShowLentele = false;
-    private int l = 1;
+    private int lane = 1;
     private float lavapoz = -192.96f;
     private bool extro = true;
 
@@ -33,8 +33,8 @@ public class Magija : MonoBehaviour
     
     public Text deathtext;
     public Text deathcbesttext;
-    private bool lava1 = false;
-    private bool lava2 = false;
+    private bool deathSoundPlayed = false;
+    private bool musicStarted = false;
     public GameObject UIdead;
     public GameObject zaidimometui;
     public AudioClip deadsound;
@@ -56,10 +56,10 @@ public class Magija : MonoBehaviour
 
     void CreateTheTiles()
     {
-        kurlastlavapos = l;
-        while (l == kurlastlavapos)
+        kurlastlavapos = lane;
+        while (lane == kurlastlavapos)
         {
-            l = UnityEngine.Random.Range(0, 4);
+            lane = UnityEngine.Random.Range(0, 4);
         }
         randomForTile = UnityEngine.Random.Range(0, 100);
 
@@ -73,7 +73,7 @@ public class Magija : MonoBehaviour
         {
             lavapoz += 137.26f;
             GameObject temp = Instantiate(lava);
-            temp.GetComponent<RectTransform>().anchoredPosition = new Vector3(kurlavaperx[l], lavapoz, this.transform.position.z);
+            temp.GetComponent<RectTransform>().anchoredPosition = new Vector3(kurlavaperx[lane], lavapoz, this.transform.position.z);
             temp.transform.SetParent(UI.transform, false);
         }
         else
@@ -81,7 +81,7 @@ public class Magija : MonoBehaviour
             lavapoz += 132.984f;
             lavapoz += 126.984f;
             GameObject temp = Instantiate(lavalong);
-            temp.GetComponent<RectTransform>().anchoredPosition = new Vector3(kurlavaperx[l], lavapoz, this.transform.position.z);
+            temp.GetComponent<RectTransform>().anchoredPosition = new Vector3(kurlavaperx[lane], lavapoz, this.transform.position.z);
             temp.transform.SetParent(UI.transform, false);
             lavapoz += 120.984f;
         }
@@ -203,9 +203,9 @@ public class Magija : MonoBehaviour
             UI.GetComponent<CanvasGroup>().blocksRaycasts = false;
             Invoke("Activatecanvas", 1f);
             zaidimometui.SetActive(false);
-            if (lava1 == false)
+            if (deathSoundPlayed == false)
             {
-                lava1 = true;
+                deathSoundPlayed = true;
                 MusicPlayer.GetComponent<AudioSource>().Stop();
                 GetComponent<AudioSource>().PlayOneShot(deadsound);
             }
@@ -230,9 +230,9 @@ public class Magija : MonoBehaviour
         if (arjaulava == true)
         {
             MusicPlayer.GetComponent<AudioSource>().volume = Mathf.Lerp(MusicPlayer.GetComponent<AudioSource>().volume, 1f, 0.04f);
-            if (lava2 == false)
+            if (musicStarted == false)
             {
-                lava2 = true;
+                musicStarted = true;
                 InvokeRepeating("bangosgr", 0, 3);
                 MusicPlayer.GetComponent<AudioSource>().time = startmusicat;
                 MusicPlayer.GetComponent<AudioSource>().Play();
