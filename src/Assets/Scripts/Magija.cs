@@ -262,12 +262,12 @@ public class Magija : MonoBehaviour
 
     void LoadSettings()
     {
-        AdOn = PlayerPrefs.GetInt("AdOn") == 1 ? true : false;
+        AdOn = PlayerPrefs.GetInt("AdOn") == 1;
         AdInt = PlayerPrefs.GetInt("AdInt", AdInt);
-        UpdOn = PlayerPrefs.GetInt("UpdOn") == 1 ? true : false;
-        UpdOpt = PlayerPrefs.GetInt("UpdOpt") == 1 ? true : false;
+        UpdOn = PlayerPrefs.GetInt("UpdOn") == 1;
+        UpdOpt = PlayerPrefs.GetInt("UpdOpt") == 1;
         UpdSource = string.IsNullOrEmpty(PlayerPrefs.GetString("UpdSource")) ? "https://play.google.com" : PlayerPrefs.GetString("UpdSource");
-        LckOn = PlayerPrefs.GetInt("LckOn") == 1 ? true : false;
+        LckOn = PlayerPrefs.GetInt("LckOn") == 1;
         LckInt = PlayerPrefs.GetInt("LckInt", LckInt);
         LngInt = PlayerPrefs.GetInt("LngInt", LngInt);
         lavaosgreitis = PlayerPrefs.GetFloat("SpeedIni", lavaosgreitis);

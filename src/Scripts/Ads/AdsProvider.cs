@@ -13,7 +13,6 @@ public abstract class AdsProviderBase
 
     protected AdsProviderBase()
     {
-        return;
     }
 
     public virtual void Initialize()

@@ -8,7 +8,6 @@ public class PCBuild : AdsProviderBase
 
     public override void Initialize()
     {
-        return;
     }
 
     public override bool IsRewardedVideoAdReady()

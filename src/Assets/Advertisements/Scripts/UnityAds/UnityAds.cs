@@ -7,7 +7,6 @@ public class UnityAds : AdsProviderBase
 
     public UnityAds()
     {
-        return;
     }
 
     public override void ShowVideoAd()
